@@ -4,7 +4,7 @@ using System;
 using System.Windows.Data;
 using System.Globalization;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization;
-using JaldeMex.Automation.SoMachineBasic.Common.CommonResources;
+using JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Resources;
 using JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Modules;
 
 #endregion

@@ -1,7 +1,7 @@
 using JaldeMex.Automation.SoMachineBasic.Catalog.EntitiesCatalog;
 using JaldeMex.Automation.SoMachineBasic.Catalog.BusinessCatalog;
 using JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Modules;
-using JaldeMex.Automation.SoMachineBasic.Common.CommonResources;
+using JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Resources;
 using JaldeMex.CustomerSoftware.IdqsFoundations.Internationalization;
 using JaldeMex.CustomerSoftware.Pace.ShellToolkit.ViewModel;
 using System;
@@ -50,7 +50,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.ViewModel
         /// </summary>
         public CatalogItemViewModel(Device deviceSource)
         {
-            _ethernet = LocalizationResources.No;
+            _ethernet = LocalizationResources.lblNo;
             IsCpu = CatalogHelper.IsCpu(deviceSource);
             IsExpander = CatalogHelper.IsExpander(deviceSource);
             IsCartridge = CatalogHelper.IsCartridge(deviceSource);
@@ -67,7 +67,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.ViewModel
                 {
                     if(module.ModuleId == EthernetModuleId)
                     {
-                        Ethernet = LocalizationResources.Yes;
+                        Ethernet = LocalizationResources.lblYes;
                     }
                 }
                 // Every item built from a device starts enabled; IsEnabled is the setting that

@@ -1,0 +1,11 @@
+using System;
+
+namespace JaldeMex.Automation.SoMachineBasic.Entities.Events
+{
+    /// <summary>
+    /// Data of Project.NewProjectReLoaded.
+    /// </summary>
+    public class ProjectLoadedEventArgs : EventArgs
+    {
+    }
+}
