@@ -98,15 +98,19 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog
         }
 
         /// <summary>
-        /// Runs from both Dispose and the finalizer. Removing the adorner goes through the shared
-        /// manager, so it clears the icon of whatever drag is current.
+        /// Does its work only from Dispose, on the control's thread; the finalizer touches no UI
+        /// object. Removing the adorner goes through the shared manager, so it clears the icon of
+        /// whatever drag is current.
         /// </summary>
         protected virtual void Dispose(bool disposing)
         {
+            if (!disposing)
+                return;
             DragAndDropIconManager.Instance.RemoveAdorner();
             PreviewDragOver -= DragOverMethode;
             MouseLeftButtonUp -= ReleaseDrop;
             MouseMove -= ReleaseDrop;
+            Application.Current.MainWindow.Drop -= MainWindowDrop;
         }
 
         ~DragableFromCatalogueUserControl()

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using JaldeMex.Automation.SoMachineBasic.Catalog.BusinessCatalog;
 using JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.ViewModel;
+using JaldeMex.Automation.SoMachineBasic.Entities;
 using Xunit;
 
 namespace DisplayCatalog.Tests
@@ -35,7 +36,7 @@ namespace DisplayCatalog.Tests
                     <Family Id=""1"" Group=""Family:Controllers"" Label=""Controllers"" />
                     <Family Id=""2"" Group=""Family:Cartridges"" Label=""Cartridges"" />
                     <Device Name=""PLAIN"" Type=""Cartridge"" Family=""2"" />
-                    <Device Name=""UNKNOWN"" Type=""Module"" Family=""Family:9"" />
+                    <Device Name=""UNKNOWN"" Type=""Module"" Range=""TM3"" Family=""Family:9"" />
                     <Device Name=""ODD"" Type=""Module"" Family=""Family:x"" />
                     <Device Name=""CPU"" Type=""Cpu"" Family=""Other:1"" />
                   </Catalogue>");
@@ -47,6 +48,10 @@ namespace DisplayCatalog.Tests
                 Assert.Equal("UNKNOWN", Assert.Single(catalog.ProductFamilies[""]).Reference);
                 Assert.Equal("CPU", Assert.Single(catalog.ProductFamilies["Family:Controllers"]).Reference);
                 Assert.Equal("PLAIN", Assert.Single(catalog.ProductFamilies["Family:Cartridges"]).Reference);
+
+                // Availability updates find the item where loading filed it.
+                SoMachineBasicContext.Instance.CurrentProject.Reload(null);
+                Assert.False(catalog.ProductFamilies[""].Single().IsEnabled);
             }
             finally
             {

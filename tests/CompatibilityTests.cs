@@ -72,6 +72,10 @@ namespace DisplayCatalog.Tests
             Plc.Extensions.Add(expander);
             AssertState(catalog, false, UncompatibleModuleType.ModuleWithExpander, "TM2-DI8", "TM2-AQ2");
             AssertState(catalog, true, UncompatibleModuleType.None, "TM3-DI16");
+            // A controller change keeps the expander's greying.
+            Plc.Cpu.Reference = "CTL-10R";
+            AssertState(catalog, false, UncompatibleModuleType.ModuleWithExpander, "TM2-DI8", "TM2-AQ2");
+            Plc.Cpu.Reference = "CTL-24R";
 
             Plc.Extensions.Remove(expander);
             AssertState(catalog, true, UncompatibleModuleType.None, "TM2-DI8");

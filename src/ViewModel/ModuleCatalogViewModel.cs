@@ -265,6 +265,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.ViewModel
             int maxNumberOfSupportedExpansion = CatalogHelper.GetNumberOfSupportedExtensions(controller);
             List<string> modulesSupportedReferences = CatalogHelper.GetSupportedExpansion(controller);
             List<string> cartridgesSupportedReferences = CatalogHelper.GetSupportedCartridge(controller);
+            // A fitted expander keeps every TM2 module greyed out, as when it was added.
+            bool isExpanderFitted = SoMachineBasicContext.Instance.CurrentProject.HardwareConfiguration.Plc.Extensions
+                .Any(extension => CatalogHelper.IsExpander(_catalogueService.GetCatalogueItem(extension.Reference)));
 
             foreach (Device device in devices.Where(d => CatalogHelper.IsTM2(d) || CatalogHelper.IsTM3(d)))
             {
@@ -275,6 +278,11 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.ViewModel
                     bool isEnabled = maxNumberOfSupportedExpansion > 0 && modulesSupportedReferences != null &&
                                      modulesSupportedReferences.Contains(device.Informations.Name.ToString());
                     UncompatibleModuleType uncompatibleModuleType = isEnabled ? UncompatibleModuleType.None : UncompatibleModuleType.ModuleWithController;
+                    if (isExpanderFitted && CatalogHelper.IsTM2(device))
+                    {
+                        isEnabled = false;
+                        uncompatibleModuleType = UncompatibleModuleType.ModuleWithExpander;
+                    }
                     UpdateCatalogItemEnabled(device, isEnabled, uncompatibleModuleType);
                 }
             }
@@ -421,9 +429,16 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.ViewModel
                 int familyId;
                 if (Int32.TryParse(tmpDeviceFamily, out familyId))
                 {
-                    // No catch here; unlike loading, an unknown family id makes the lookup's
-                    // exception propagate out of availability updates.
-                    string familyName = _catalogueService.GetGroupFamilyId(familyId);
+                    // As in loading, an unknown family id stands for the empty-string section.
+                    string familyName;
+                    try
+                    {
+                        familyName = _catalogueService.GetGroupFamilyId(familyId);
+                    }
+                    catch (DeviceFamilyNotFoundException)
+                    {
+                        familyName = string.Empty;
+                    }
                     if (ProductFamilies.ContainsKey(familyName))
                     {
                         var catalogItemVmCollection = ProductFamilies[familyName];
