@@ -108,7 +108,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Modules
             // CatalogContext.ActivateDragAndDrop is on.
             if (CatalogContext.ActivateDragAndDrop || !isCPU)
             {
-                Image cloneIcon = new Image { Source = this.PreviewImg.Source, Width = 60d, Height = 60d };
+                Image cloneIcon = new Image { Source = this.PreviewImg.Source, Width = DragAndDropIconManager.IconWidth, Height = DragAndDropIconManager.IconHeight };
                 ContainerControl currentEditor = this.GetVisualAncestor<ContainerControl>();
 
                 
