@@ -75,12 +75,10 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog
         {
             get
             {
-                bool result;
                 lock (_locker)
                 {
-                    result = _isDragging;
+                    return _isDragging;
                 }
-                return result;
             }
         }
         public void StartDrag()

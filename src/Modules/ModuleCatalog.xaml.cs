@@ -77,7 +77,7 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Modules
         {
             // This cast chain relies on FillAccordion building each section as an AccordionItem
             // whose Content is a user control with an AccordionListViewModel as DataContext.
-            ObservableCollection<CatalogItemViewModel> list = ((AccordionListViewModel)((UserControl)((ContentControl)(AccordionItem)e.Source).Content).DataContext).Items;
+            ObservableCollection<CatalogItemViewModel> list = ((AccordionListViewModel)((UserControl)((AccordionItem)e.Source).Content).DataContext).Items;
             if(list != null
                 && list.Count > 0)
             {
