@@ -21,9 +21,9 @@ namespace JaldeMex.Automation.SoMachineBasic.Catalog.DisplayCatalog.Converters
         /// </summary>
         public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            // Anything that is not an UncompatibleModuleType, null included, is treated as enum
-            // value 0; that gives an empty string only if 0 is none of the three cases below.
-            UncompatibleModuleType uncompatibleModuleType = value is UncompatibleModuleType ? (UncompatibleModuleType)value : 0;
+            // Anything that is not an UncompatibleModuleType, null included, is treated as None,
+            // which gives an empty string.
+            UncompatibleModuleType uncompatibleModuleType = value is UncompatibleModuleType ? (UncompatibleModuleType)value : UncompatibleModuleType.None;
             switch (uncompatibleModuleType)
             {
                 case UncompatibleModuleType.ModuleWithController:
